@@ -187,7 +187,11 @@ public class Score : MonoBehaviour {
 								PlayerPrefs.SetInt("Ripsesh_Streaks", ripsesh_streaks);
 							}
 							streak = "ripSesh";
+							targetColor1.color = ripSesh1; //sets the ripSesh look
+							targetColor2.color = ripSesh2;
+							goalPostsColor.color = ripSeshGoal;
 							Destroy(tempStreak);
+							tempStreak = Instantiate(ripSesh); //shows the streak icon
 							bonusPlayer.GetComponent<Playlist>().bonuses.Add(ripSeshText);
 							streakMult = 10;
 						}
@@ -198,7 +202,11 @@ public class Score : MonoBehaviour {
 							PlayerPrefs.SetInt("Rippin_Streaks", rippin_streaks);
 						}
 						streak = "rippin";
+						targetColor1.color = rippin1; //sets the rippin look
+						targetColor2.color = rippin2;
+						goalPostsColor.color = rippinGoal;
 						Destroy(tempStreak);
+						tempStreak = Instantiate(rippin); //shows the streak icon
 						bonusPlayer.GetComponent<Playlist>().bonuses.Add(rippingText);
 						streakMult = 5;
 					}
@@ -209,6 +217,10 @@ public class Score : MonoBehaviour {
 						PlayerPrefs.SetInt("Chillin_Streaks", chillin_streaks);
 					}
 					streak = "chillin";
+					targetColor1.color = chillin1; //sets the chillin look
+					targetColor2.color = chillin2;
+					goalPostsColor.color = chillinGoal;
+					tempStreak = Instantiate(chillin); //shows the streak icon
 					bonusPlayer.GetComponent<Playlist>().bonuses.Add(chillinText);
 					streakMult = 3;
 				}

@@ -8,9 +8,8 @@ public class stats : MonoBehaviour {
 		void Start () {
 			int hitpercent;
 			if(PlayerPrefs.GetInt("Total_Shots") != 0){
-				// The division is done in integers before rounding, so the value is truncated,
-				// e.g. 2 hits of 3 shots gives 200/3 = 66.
-				hitpercent = Mathf.RoundToInt(100 * PlayerPrefs.GetInt("Total_Hits") / PlayerPrefs.GetInt("Total_Shots"));
+				// Rounded, e.g. 2 hits of 3 shots gives 66.7 = 67.
+				hitpercent = Mathf.RoundToInt(100f * PlayerPrefs.GetInt("Total_Hits") / PlayerPrefs.GetInt("Total_Shots"));
 			}
 			else{
 				hitpercent = 0;
