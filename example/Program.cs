@@ -119,7 +119,10 @@ public static class Example {
 		stats stats = panel.AddComponent<stats>();
 		stats.regNumbers = digits;
 		stats.scores = statKeys.Select(k => Make(k, panel)).ToArray();
-		foreach (GameObject stat in stats.scores) foreach (Image digit in Images(stat, 6)) digit.enabled = false;
+		foreach (GameObject stat in stats.scores) {
+			Make("comma", Images(stat, 6)[3].gameObject).AddComponent<Image>(); // shown with the thousands digit
+			foreach (Image image in stat.GetComponentsInChildren<Image>()) image.enabled = false;
+		}
 	}
 
 	// "TargetShoot" and "tutorial": the player at the origin shoots along z at the target 20 away

@@ -27,16 +27,18 @@ public class stats : MonoBehaviour {
 				score_string = score.ToString();
 				sLength = score_string.Length;
 				// Also returns the object's own Image if it has one, in hierarchy order. Index k
-				// picks both the image and the digit k places from the right.
+				// picks the image; the digit comes from its own count, which commas don't advance.
 				UnityEngine.UI.Image[] image_list = scores[i].GetComponentsInChildren<UnityEngine.UI.Image>();
-				for(int k=0; k < sLength; k++){ //sets all the numbers for each stat
+				int digit = 0; //digits set so far
+				for(int k=0; digit < sLength; k++){ //sets all the numbers for each stat
 					if(image_list[k].gameObject.name != "comma"){ //skips commas which would mess up the display
 						image_list[k].enabled = true;
 						UnityEngine.UI.Image[] images = image_list[k].GetComponentsInChildren<UnityEngine.UI.Image>(); //gets images in the image component
 						for(int l = 0; l < images.Length; l++){ //sets the images in the image component
 							images[l].enabled = true;
 						}
-						image_list[k].sprite = regNumbers[int.Parse(score_string[sLength-1-k].ToString())]; //sets the image
+						image_list[k].sprite = regNumbers[int.Parse(score_string[sLength-1-digit].ToString())]; //sets the image
+						digit++;
 					}
 				}
 			}

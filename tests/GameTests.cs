@@ -120,8 +120,10 @@ public class GameTests {
 		Assert.Contains("Hit_p 0 |", Run("open Stats")); // no shots
 		PlayerPrefs.SetInt("Total_Shots", 3);
 		PlayerPrefs.SetInt("High_Score", 1234);
+		PlayerPrefs.SetInt("Longest_Streak", 12345); // past the comma
 		string screen = Run("key escape", "open Stats");
 		Assert.Contains("High_Score 1234 |", screen);
+		Assert.Contains("Longest_Streak 12345 |", screen);
 		Assert.Contains("Total_Hits 2 |", screen);
 		Assert.Contains("Hit_p 67 |", screen);
 	}
