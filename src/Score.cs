@@ -271,7 +271,7 @@ public class Score : MonoBehaviour {
 			GameObject score_point;
 			xpos = UnityEngine.Random.Range(-2f, 2f);
 			ypos = UnityEngine.Random.Range(-2f, 2f);
-			score_point = Instantiate(points) as GameObject;
+			score_point = Instantiate(points);
 			score_point.transform.position = new Vector3(center.x + xpos, center.y + ypos, center.z);
 		}
 	}

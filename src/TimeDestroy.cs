@@ -161,7 +161,7 @@ public class TimeDestroy : MonoBehaviour {
 			GameObject scorePoint;
 			xpos = UnityEngine.Random.Range(-2f, 2f);
 			ypos = UnityEngine.Random.Range(-2f, 2f);
-			scorePoint = Instantiate(points) as GameObject;
+			scorePoint = Instantiate(points);
 			scorePoint.transform.position = new Vector3(center.x + xpos, center.y + ypos, center.z);
 		}
 	}

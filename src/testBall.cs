@@ -53,7 +53,7 @@ public class testBall : MonoBehaviour {
 							launchVect *= PlayerPrefs.GetFloat("sensitivity"); //adjusts the power of your shots to the sensitivity in the playerprefs. Can be adjusted in settings
 							// Downward swipes have their vertical speed scaled up by 2.25.
 							if(launchVect.y < 0){
-								launchVect = new Vector3(launchVect.x, launchVect.y*2.25f);
+								launchVect = new Vector2(launchVect.x, launchVect.y*2.25f);
 							}
 							thePlayer.GetComponent<PlayerControl>().state = "shoot";
 							state = "shooting";
@@ -65,7 +65,7 @@ public class testBall : MonoBehaviour {
 						launchVect.y = launchVect.y/125f;
 						launchVect *= PlayerPrefs.GetFloat("sensitivity");//adjusts the power of your shots to the sensitivity in the playerprefs. Can be adjusted in settings
 						if(launchVect.y < 0){
-							launchVect = new Vector3(launchVect.x, launchVect.y*2.25f);
+							launchVect = new Vector2(launchVect.x, launchVect.y*2.25f);
 						}
 						thePlayer.GetComponent<PlayerControl>().state = "shoot";
 						state = "shooting";
